@@ -1,0 +1,16 @@
+namespace ClockAndStopper
+{
+    public class Number
+    {
+        public Number(int value)
+        {
+            Value = value;
+        }
+
+        public int Value
+        {
+            get;
+            set;
+        }
+    }
+}
