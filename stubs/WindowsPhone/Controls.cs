@@ -243,12 +243,15 @@ namespace System.Windows.Controls
 
         void ItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            // The old containers' bindings let go of their items.
+            items.ForEach(old => old.DataContext = null);
             items.Clear();
             foreach (object item in itemsSource ?? Enumerable.Empty<object>())
             {
-                var container = new ListBoxItem(this) { DataContext = item };
-                container.Content = ItemTemplate == null ? item : ItemTemplate.LoadContent();
+                var container = new ListBoxItem(this);
                 Adopt(container);
+                container.DataContext = item;
+                container.Content = ItemTemplate == null ? item : ItemTemplate.LoadContent();
                 items.Add(container);
             }
         }

@@ -99,9 +99,9 @@ namespace System.Windows
             }
             if (value.StartsWith("{Binding "))
             {
-                var element = (FrameworkElement)target;
-                element.Bindings.Add(new Binding(element, property, value.Substring(9).TrimEnd('}').Trim()));
-                element.Bindings.Last().Update();
+                var binding = new Binding((FrameworkElement)target, property, value.Substring(9).TrimEnd('}').Trim());
+                ((FrameworkElement)target).Bindings.Add(binding);
+                binding.Update();
             }
             else if (!value.StartsWith("{"))
             {
