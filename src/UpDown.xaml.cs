@@ -103,6 +103,13 @@ namespace ClockAndStopper
             _downTimer.Start();
         }
 
+        // The finger lifts, on the button or slid off it (then no click comes): the repeat ends.
+        void Button_LostMouseCapture(object sender, System.Windows.Input.MouseEventArgs e)
+        {
+            _upTimer.Stop();
+            _downTimer.Stop();
+        }
+
         void UpTimer_Tick(object sender, EventArgs e)
         {
             Up();

@@ -30,6 +30,12 @@ namespace ClockAndStopper.Tests
             upDown.MaxValue = held;
             Device.Command("hold UpButton 300");
             Assert.Equal(upDown.MaxValue, upDown.Value);
+
+            // A finger slid off before it lifts clicks nothing, and the repeat stops all the same.
+            Device.Command("slide DownButton 300");
+            held = upDown.Value;
+            Device.Command("wait 300");
+            Assert.Equal(held, upDown.Value);
         }
 
         [Fact]

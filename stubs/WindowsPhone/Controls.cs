@@ -68,6 +68,8 @@ namespace System.Windows.Controls
 
         public event EventHandler<GestureEventArgs> Hold;
 
+        public event MouseEventHandler LostMouseCapture;
+
         internal override string Shows => Content + (IsEnabled ? "" : " disabled");
 
         internal override void Tap()
@@ -81,6 +83,16 @@ namespace System.Windows.Controls
         internal void RaiseHold()
         {
             Hold?.Invoke(this, new GestureEventArgs());
+        }
+
+        // The finger lifts: on the button it clicks; on or off, the button lets go of the touch.
+        internal void Release(bool onButton)
+        {
+            if (onButton)
+            {
+                Tap();
+            }
+            LostMouseCapture?.Invoke(this, new MouseEventArgs());
         }
     }
 

@@ -39,7 +39,7 @@ namespace WindowsPhone
             Command("back");
         }
 
-        // One command (tap E, hold E MS, flick E K, type E TEXT, key E NAME, wait MS, back); returns what the phone shows.
+        // One command (tap E, hold E MS, slide E MS, flick E K, type E TEXT, key E NAME, wait MS, back); returns what the phone shows.
         public static string Command(string line)
         {
             string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -59,7 +59,7 @@ namespace WindowsPhone
                 }
                 else if (words.Length < 2)
                 {
-                    Say("commands: tap E, hold E MS, flick E K, type E TEXT, key E NAME, wait MS, back");
+                    Say("commands: tap E, hold E MS, slide E MS, flick E K, type E TEXT, key E NAME, wait MS, back");
                 }
                 else
                 {
@@ -82,11 +82,11 @@ namespace WindowsPhone
             {
                 element.Tap();
             }
-            else if (command == "hold" && element is Button button)
+            else if ((command == "hold" || command == "slide") && element is Button button)
             {
                 button.RaiseHold();
                 Wait(number);
-                button.Tap();
+                button.Release(command == "hold");
             }
             else if (command == "flick" && element is LoopingSelector selector)
             {

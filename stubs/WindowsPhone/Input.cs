@@ -44,4 +44,10 @@ namespace System.Windows.Input
     public class GestureEventArgs : RoutedEventArgs
     {
     }
+
+    public delegate void MouseEventHandler(object sender, MouseEventArgs e);
+
+    public class MouseEventArgs : RoutedEventArgs
+    {
+    }
 }
