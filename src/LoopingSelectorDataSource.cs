@@ -13,7 +13,6 @@ namespace ClockAndStopper
 
         public LoopingSelectorDataSource(IEnumerable<T> items)
         {
-            Int32 x = items.Count();
             _items = new List<T>(items);
             _selectedItem = _items.FirstOrDefault();
         }
