@@ -39,9 +39,7 @@ namespace ClockAndStopper
 
             if (isComplexChar)
             {
-                string s;
-                s = new string(validatedChar.ToArray());
-                base.Text = s;
+                base.Text = new string(validatedChar.ToArray());
                 base.SelectionStart = caret;
             }
 
