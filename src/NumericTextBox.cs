@@ -19,7 +19,7 @@ namespace ClockAndStopper
         {
             int caret = base.SelectionStart;
 
-            bool isComplexChar = false;
+            bool hasInvalidChar = false;
             List<char> validatedChar = new List<char>();
             for (int i = 0; i < base.Text.Length; i++)
             {
@@ -33,11 +33,11 @@ namespace ClockAndStopper
                     {
                         caret--;
                     }
-                    isComplexChar = true;
+                    hasInvalidChar = true;
                 }
             }
 
-            if (isComplexChar)
+            if (hasInvalidChar)
             {
                 base.Text = new string(validatedChar.ToArray());
                 base.SelectionStart = caret;
