@@ -189,7 +189,7 @@ namespace ClockAndStopper
             {
                 _timer.Stop();
                 _updaterTimer.Stop();
-                Value = new TimeSpan(0,0,0);
+                Value = TimeSpan.Zero;
                 if (Expired != null)
                     Expired(this, new EventArgs());
             }
